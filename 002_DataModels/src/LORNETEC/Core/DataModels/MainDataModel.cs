@@ -1,0 +1,157 @@
+namespace LORNETEC.Core.DataModels
+{
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Diagnostics;
+    using global::System.Collections.ObjectModel;
+    using global::System.Linq;
+    using global::System.Runtime.CompilerServices;
+    using global::System.Runtime.ConstrainedExecution;
+    using global::System.Runtime.ExceptionServices;
+    using global::System.Runtime.InteropServices;
+    using global::System.Security;
+    using global::System.Threading;
+    
+    /// <summary>
+    /// Root of the binding tree: the device list, the current selection, and the six output labels
+    /// shared by all devices.
+    /// </summary>
+    public class MainDataModel : global::Gazette.ComponentModel.BindableBase, IDisposable
+    {
+        private string _led1Label;
+        
+        private string _led2Label;
+        
+        private string _led3Label;
+        
+        private string _led4Label;
+        
+        private string _led5Label;
+        
+        private string _led6Label;
+        
+        /// <summary>
+        /// The order shared by the devices, one entry for each output position.
+        /// </summary>
+        private int[] _ledOrder;
+        
+        private ObservableCollection<Device> _devices;
+        
+        private Device _selectedDevice;
+
+        /// <summary>
+        /// The labels are read-only at run time; position n of the labels goes with LednState on
+        /// each device.
+        /// </summary>
+        public string Led1Label
+        {
+            get
+            {
+                return this._led1Label;
+            }
+        }
+        
+        public string Led2Label
+        {
+            get
+            {
+                return this._led2Label;
+            }
+        }
+        
+        public string Led3Label
+        {
+            get
+            {
+                return this._led3Label;
+            }
+        }
+        
+        public string Led4Label
+        {
+            get
+            {
+                return this._led4Label;
+            }
+        }
+        
+        public string Led5Label
+        {
+            get
+            {
+                return this._led5Label;
+            }
+        }
+        
+        public string Led6Label
+        {
+            get
+            {
+                return this._led6Label;
+            }
+        }
+
+        public ObservableCollection<Device> Devices
+        {
+            get
+            {
+                return this._devices;
+            }
+        }
+        
+        public Device SelectedDevice
+        {
+            get
+            {
+                return this._selectedDevice;
+            }
+            set
+            {
+                // The result is discarded because changing the selection has no side effect beyond
+                // the change notification.
+                _ = this.SetProperty(ref this._selectedDevice, @value, "SelectedDevice");
+                global::System.GC.KeepAlive(this);
+            }
+        }
+
+        private void Destroy()
+        {
+            ReleaseUnmanaged();
+        }
+
+        private void ReleaseUnmanaged()
+        {
+            // Shuts down the native library for the whole process, so no device may send commands
+            // after this model is disposed.
+            global::Module1.ap(global::Module1.MvUsbCam_Fini());
+            global::System.GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Marked so corrupted-state exceptions raised during native shutdown can be caught on this
+        /// path.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions()]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing == true)
+            {
+                Destroy();
+            }
+            else
+            {
+                ReleaseUnmanaged();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            // Stops the finalizer from calling the shutdown a second time after an explicit
+            // dispose.
+            global::System.GC.SuppressFinalize(this);
+            global::System.GC.KeepAlive(this);
+        }
+    }
+}
