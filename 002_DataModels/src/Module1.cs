@@ -29,51 +29,68 @@ internal unsafe struct MVUSBCAM_SET_GPIO_ALL_INFO
 internal class Module1
 {
     /// <summary>
+    /// Checks the status of a native call: 0 passes, any other status throws with the library's
+    /// text for it.
+    /// </summary>
+    internal static unsafe void ap(uint status)
+    {
+        if (status == 0)
+        {
+            return;
+        }
+
+        sbyte* text = stackalloc sbyte[256];
+        text[0] = 0;
+        MvUsbCam_GetErrText(status, text);
+        throw new ExternalException(new string(text), (int)status);
+    }
+
+    /// <summary>
     /// The caller supplies the text buffer; nothing here passes its size, so it must be large
     /// enough for any message.
     /// </summary>
-    [DllImport("", EntryPoint = "#121", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#121", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern unsafe void MvUsbCam_GetErrText(uint errorCode, sbyte* text);
     
     /// <summary>
     /// Returns a status code that callers pass on rather than ignore.
     /// </summary>
-    [DllImport("", EntryPoint = "#1005", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1005", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_SetGpio(uint deviceId, int pin, int value);
     
-    [DllImport("", EntryPoint = "#1015", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1015", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_SetLed(uint deviceId, uint state);
     
-    [DllImport("", EntryPoint = "#1018", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1018", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_SetStrobeCtrl(uint deviceId, int state, int option);
     
     /// <summary>
     /// The name is written into a caller-supplied buffer, as with the error text.
     /// </summary>
-    [DllImport("", EntryPoint = "#1008", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1008", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern unsafe uint MvUsbCam_GetDeviceName(uint deviceId, sbyte* name);
     
-    [DllImport("", EntryPoint = "#2", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#2", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_SetGpioSetting(uint deviceId, int pin, int mode, int value);
     
-    [DllImport("", EntryPoint = "#1016", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1016", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern unsafe uint MvUsbCam_SetGpioAll(uint deviceId, MVUSBCAM_SET_GPIO_ALL_INFO* info);
     
-    [DllImport("", EntryPoint = "#1011", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1011", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern unsafe uint MvUsbCam_GetGpioAll(uint deviceId, MVUSBCAM_SET_GPIO_ALL_INFO* info);
     
     /// <summary>
     /// Pairs with the init call; the data model calls it on every dispose path.
     /// </summary>
-    [DllImport("", EntryPoint = "#1003", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1003", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_Fini();
     
@@ -81,15 +98,15 @@ internal class Module1
     /// The count is written through the pointer; it is only meaningful when the returned status
     /// reports success.
     /// </summary>
-    [DllImport("", EntryPoint = "#1007", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1007", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern unsafe uint MvUsbCam_GetDeviceCount(uint* count);
     
-    [DllImport("", EntryPoint = "#1000", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#1000", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern uint MvUsbCam_Init();
     
-    [DllImport("", EntryPoint = "#11", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MvUsbCam", EntryPoint = "#11", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity()]
     internal static extern void Sleep(uint milliseconds);
 }

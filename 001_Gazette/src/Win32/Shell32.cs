@@ -61,4 +61,81 @@ namespace Gazette.Win32
         void GetResults([MarshalAs(UnmanagedType.Interface)] out IShellItemArray ppenum);
         void GetSelectedItems([MarshalAs(UnmanagedType.Interface)] out IShellItemArray ppsai);
     }
+
+    [ComImport, Guid("dc1c5a9c-e88a-4dde-a5a1-60f82a20aef7")]
+    internal class FileOpenDialog
+    {
+    }
+
+    /// <summary>
+    /// Declared in the native vtable order; only GetDisplayName is called.
+    /// </summary>
+    [ComImport, Guid("43826d1e-e718-42ee-bc55-a1e261c37bfe"),
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IShellItem
+    {
+        void BindToHandler([In] IntPtr pbc, [In] ref Guid bhid, [In] ref Guid riid, out IntPtr ppv);
+        void GetParent([MarshalAs(UnmanagedType.Interface)] out IShellItem ppsi);
+        void GetDisplayName([In] SIGDN sigdnName, [MarshalAs(UnmanagedType.LPWStr)] out string ppszName);
+        void GetAttributes([In] SFGAOF sfgaoMask, out SFGAOF psfgaoAttribs);
+        void Compare([In, MarshalAs(UnmanagedType.Interface)] IShellItem psi, [In] uint hint, out int piOrder);
+    }
+
+    /// <summary>
+    /// Declared in the native vtable order; only GetCount and GetItemAt are called.
+    /// </summary>
+    [ComImport, Guid("b63ea76d-1f85-456f-a19c-48159efa858b"),
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IShellItemArray
+    {
+        void BindToHandler([In] IntPtr pbc, [In] ref Guid bhid, [In] ref Guid riid, out IntPtr ppvOut);
+        void GetPropertyStore([In] int flags, [In] ref Guid riid, out IntPtr ppv);
+        void GetPropertyDescriptionList([In] IntPtr keyType, [In] ref Guid riid, out IntPtr ppv);
+        void GetAttributes([In] int attribFlags, [In] SFGAOF sfgaoMask, out SFGAOF psfgaoAttribs);
+        void GetCount(out uint pdwNumItems);
+        void GetItemAt([In] uint dwIndex, [MarshalAs(UnmanagedType.Interface)] out IShellItem ppsi);
+        void EnumItems(out IntPtr ppenumShellItems);
+    }
+
+    [Flags]
+    internal enum FILEOPENDIALOGOPTIONS : uint
+    {
+        FOS_NOCHANGEDIR = 0x00000008,
+        FOS_PICKFOLDERS = 0x00000020,
+        FOS_ALLOWMULTISELECT = 0x00000200,
+        FOS_PATHMUSTEXIST = 0x00000800,
+        FOS_NODEREFERENCELINKS = 0x00100000,
+    }
+
+    internal enum SIGDN : uint
+    {
+        SIGDN_NORMALDISPLAY = 0x00000000,
+        SIGDN_FILESYSPATH = 0x80058000,
+    }
+
+    [Flags]
+    internal enum SFGAOF : uint
+    {
+        SFGAO_NONE = 0x00000000,
+    }
+
+    internal enum KNOWN_FOLDER_FLAG : uint
+    {
+        KF_FLAG_DEFAULT = 0x00000000,
+    }
+
+    internal static class Shell32
+    {
+        [DllImport("Shell32.dll")]
+        public static extern int SHGetKnownFolderItem([In] ref Guid rfid, [In] KNOWN_FOLDER_FLAG dwFlags, [In] IntPtr hToken,
+            [In] ref Guid riid, [MarshalAs(UnmanagedType.Interface)] out object ppv);
+
+        [DllImport("Shell32.dll", CharSet = CharSet.Unicode)]
+        public static extern int SHParseDisplayName([In] string pszName, [In] System.Runtime.InteropServices.ComTypes.IBindCtx pbc,
+            out IntPtr ppidl, [In] SFGAOF sfgaoIn, out SFGAOF psfgaoOut);
+
+        [DllImport("Shell32.dll")]
+        public static extern int SHCreateItemFromIDList([In] IntPtr pidl, [In] ref Guid riid,
+            [MarshalAs(UnmanagedType.Interface)] out object ppv);
+    }
 }

@@ -1,0 +1,9 @@
+namespace Gazette.Windows.Interactivity
+{
+    public enum WindowManagementAction
+    {
+        Show,
+        ShowDialog,
+        Close,
+    }
+}
