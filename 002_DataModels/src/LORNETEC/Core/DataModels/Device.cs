@@ -38,6 +38,19 @@ namespace LORNETEC.Core.DataModels
         
         private bool _led6State;
 
+        /// <summary>
+        /// Keeps the id and the shared output order, and reads the camera's name from the library.
+        /// </summary>
+        public unsafe Device(uint id, int[] ledOrder)
+        {
+            this._id = id;
+            this._ledOrder = ledOrder;
+            sbyte* name = stackalloc sbyte[256];
+            name[0] = 0;
+            global::Module1.ap(global::Module1.MvUsbCam_GetDeviceName(id, name));
+            this._name = new string(name);
+        }
+
         public string Name
         {
             get

@@ -41,6 +41,31 @@ namespace LORNETEC.Core.DataModels
         private Device _selectedDevice;
 
         /// <summary>
+        /// Reads the labels and the order from the settings, starts the library and lists one
+        /// device for each connected camera.
+        /// </summary>
+        public unsafe MainDataModel()
+        {
+            var settings = Settings.Default;
+            this._led1Label = settings.Led1Label;
+            this._led2Label = settings.Led2Label;
+            this._led3Label = settings.Led3Label;
+            this._led4Label = settings.Led4Label;
+            this._led5Label = settings.Led5Label;
+            this._led6Label = settings.Led6Label;
+            this._ledOrder = settings.LedOrder.Split(',').Select(int.Parse).ToArray();
+
+            global::Module1.ap(global::Module1.MvUsbCam_Init());
+            uint count = 0;
+            global::Module1.ap(global::Module1.MvUsbCam_GetDeviceCount(&count));
+            this._devices = new ObservableCollection<Device>();
+            for (uint id = 0; id < count; id++)
+            {
+                this._devices.Add(new Device(id, this._ledOrder));
+            }
+        }
+
+        /// <summary>
         /// The labels are read-only at run time; position n of the labels goes with LednState on
         /// each device.
         /// </summary>
