@@ -37,13 +37,12 @@ uint32_t stub_init(void)
     const char *list = getenv("CAMERA_STUB_DEVICES");
     device_count = 0;
     while (list && *list && device_count < MAX_DEVICES) {
-        size_t length = strcspn(list, ";");
-        if (length >= NAME_SIZE)
-            length = NAME_SIZE - 1;
+        size_t span = strcspn(list, ";");
+        size_t length = span < NAME_SIZE ? span : NAME_SIZE - 1;
         memcpy(device_names[device_count], list, length);
         device_names[device_count][length] = '\0';
         device_count++;
-        list += strcspn(list, ";");
+        list += span;
         if (*list == ';')
             list++;
     }
