@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using LORNETEC.Core.DataModels;
 using Xunit;
@@ -88,6 +89,20 @@ namespace Tests
             var error = Assert.Throws<ExternalException>(() => device.Led2State = true);
             Assert.Equal("The library is not initialised", error.Message);
             Assert.Empty(Sent());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Device FirstDeviceOfADroppedModel() => new MainDataModel().Devices[0];
+
+        [Fact]
+        public void ADroppedModelShutsTheLibraryDownWhenFinalized()
+        {
+            var device = FirstDeviceOfADroppedModel();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            var error = Assert.Throws<ExternalException>(() => device.Led2State = true);
+            Assert.Equal("The library is not initialised", error.Message);
         }
     }
 }

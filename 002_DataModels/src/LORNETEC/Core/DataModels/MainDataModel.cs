@@ -170,6 +170,11 @@ namespace LORNETEC.Core.DataModels
             }
         }
 
+        ~MainDataModel()
+        {
+            Dispose(false);
+        }
+
         public void Dispose()
         {
             Dispose(true);
