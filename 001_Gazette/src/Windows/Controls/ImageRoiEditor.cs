@@ -426,9 +426,9 @@ namespace Gazette.Windows.Controls
             // right edge: X is at most end X minus the clamped width. Reordering these steps would
             // let the area shift past its right edge.
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width - e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), _roiAreaEndPoint.X);
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height - e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), _roiAreaEndPoint.Y);
             // The left edge may not go below 0 and may not pass the original right edge minus the
             // final width, so the right side stays put while the left side moves.
             _roiAreaRectangle.X = Math.Min(Math.Max(_roiAreaRectangle.X + e.HorizontalChange / _scale, 0),
@@ -457,7 +457,7 @@ namespace Gazette.Windows.Controls
         private void RoiTopThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height - e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), _roiAreaEndPoint.Y);
             _roiAreaRectangle.Y = Math.Min(Math.Max(_roiAreaRectangle.Y + e.VerticalChange / _scale, 0),
                 _roiAreaEndPoint.Y - _roiAreaRectangle.Height);
             Roi = _roiAreaRectangle;
@@ -491,9 +491,9 @@ namespace Gazette.Windows.Controls
         private void RoiRightTopThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width + e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), Math.Max(_imageSize.Width - _roiAreaRectangle.X, 0));
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height - e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), _roiAreaEndPoint.Y);
             _roiAreaRectangle.Y = Math.Min(Math.Max(_roiAreaRectangle.Y + e.VerticalChange / _scale, 0),
                 _roiAreaEndPoint.Y - _roiAreaRectangle.Height);
             Roi = _roiAreaRectangle;
@@ -518,7 +518,7 @@ namespace Gazette.Windows.Controls
         private void RoiLeftThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width - e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), _roiAreaEndPoint.X);
             _roiAreaRectangle.X = Math.Min(Math.Max(_roiAreaRectangle.X + e.HorizontalChange / _scale, 0),
                 _roiAreaEndPoint.X - _roiAreaRectangle.Width);
             Roi = _roiAreaRectangle;
@@ -584,12 +584,12 @@ namespace Gazette.Windows.Controls
         }
 
         /// <summary>
-        /// The width is capped at the full picture width. This cap does not also subtract X.
+        /// The width is capped at the room between X and the picture's right edge.
         /// </summary>
         private void RoiRightThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width + e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), Math.Max(_imageSize.Width - _roiAreaRectangle.X, 0));
             Roi = _roiAreaRectangle;
         }
 
@@ -619,9 +619,9 @@ namespace Gazette.Windows.Controls
         private void RoiLeftBottomThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width - e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), _roiAreaEndPoint.X);
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height + e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), Math.Max(_imageSize.Height - _roiAreaRectangle.Y, 0));
             _roiAreaRectangle.X = Math.Min(Math.Max(_roiAreaRectangle.X + e.HorizontalChange / _scale, 0),
                 _roiAreaEndPoint.X - _roiAreaRectangle.Width);
             Roi = _roiAreaRectangle;
@@ -646,7 +646,7 @@ namespace Gazette.Windows.Controls
         private void RoiBottomThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height + e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), Math.Max(_imageSize.Height - _roiAreaRectangle.Y, 0));
             Roi = _roiAreaRectangle;
         }
 
@@ -674,9 +674,9 @@ namespace Gazette.Windows.Controls
         private void RoiRightBottomThumbOnDragCompleted(object sender, DragCompletedEventArgs e)
         {
             _roiAreaRectangle.Width = Math.Min(Math.Max(_roiAreaRectangle.Width + e.HorizontalChange / _scale,
-                100d / _scale), _imageSize.Width);
+                100d / _scale), Math.Max(_imageSize.Width - _roiAreaRectangle.X, 0));
             _roiAreaRectangle.Height = Math.Min(Math.Max(_roiAreaRectangle.Height + e.VerticalChange / _scale,
-                100d / _scale), _imageSize.Height);
+                100d / _scale), Math.Max(_imageSize.Height - _roiAreaRectangle.Y, 0));
             Roi = _roiAreaRectangle;
         }
 
@@ -698,7 +698,7 @@ namespace Gazette.Windows.Controls
                 _imageSize = new Size();
             }
 
-            if (_image != null)
+            if (_image != null && ImageSource != null)
             {
                 var ratio = new Size(_image.ActualWidth / _imageSize.Width, _image.ActualHeight / _imageSize.Height);
                 // Picks the smaller of the two ratios so the whole picture fits uniformly, which
@@ -711,8 +711,8 @@ namespace Gazette.Windows.Controls
             }
             else
             {
-                // With no Image in the template there is no layout to measure, so the scale falls
-                // back to 1 and the shown size is reported as zero.
+                // With no Image in the template, or no picture, there is no layout to measure, so
+                // the scale falls back to 1 and the shown size is reported as zero.
                 _scale = 1;
                 ActualImageWidth = 0;
                 ActualImageHeight = 0;

@@ -22,8 +22,9 @@ namespace Gazette.Windows.Data
                 // Check if the resource is a file on the file-system
                 if (File.Exists(stringValue))
                 {
-                    // Convert the string to an absolute URI
-                    Uri uri = new Uri(stringValue, UriKind.Absolute);
+                    // Convert the string to an absolute URI; a relative path is taken from the
+                    // working directory, as File.Exists takes it
+                    Uri uri = new Uri(Path.GetFullPath(stringValue), UriKind.Absolute);
                     // Convert the URI to a bitmap image
                     result = new BitmapImage(uri);
                 }

@@ -27,10 +27,11 @@ namespace Gazette.Windows.Interactivity
             {
             }
 
-            if (element is Page)
+            // The page's NavigationService is null when the page is not hosted by a navigator;
+            // such a page falls through to the null below.
+            if (element is Page && ((Page)element).NavigationService is not null)
             {
                 var service = ((Page)element).NavigationService;
-                // The page's NavigationService is null when the page is not hosted by a navigator.
                 var result = service.Navigate(r.SourceUri);
                 return new NavigationServiceResponse(result);
             }

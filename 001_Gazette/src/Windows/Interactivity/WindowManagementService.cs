@@ -46,10 +46,10 @@ namespace Gazette.Windows.Interactivity
                 if (window is not null)
                 {
                     // A new window is owned by the window hosting this behavior, or by the main
-                    // window when that host is not inside one.
+                    // window when that host is not inside one. That window itself keeps its owner.
                     Window topLevelWindow = Window.GetWindow(AssociatedObject);
                     if (topLevelWindow is null) { topLevelWindow = Application.Current.MainWindow; }
-                    window.Owner = topLevelWindow;
+                    if (topLevelWindow != window) { window.Owner = topLevelWindow; }
                 }
                 else
                 {
