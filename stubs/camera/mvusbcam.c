@@ -1,7 +1,7 @@
 /*
  * Stand-in for the camera vendor's USB camera library (MvUsbCam), which drives real devices and
  * is not rebuilt here. It exports, by the ordinals that the data model imports, only the calls
- * that the program makes, with cdecl and the signatures that Module1 declares.
+ * that the program makes, with cdecl and the signatures that NativeMethods declares.
  *
  * Connected cameras: the names in CAMERA_STUB_DEVICES, separated by ';', ids 0, 1, ... in that
  * order (none when unset or empty), read at Init. Each output command on a connected camera

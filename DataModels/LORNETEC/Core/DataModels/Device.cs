@@ -47,7 +47,7 @@ namespace LORNETEC.Core.DataModels
             this._ledOrder = ledOrder;
             sbyte* name = stackalloc sbyte[256];
             name[0] = 0;
-            global::Module1.ap(global::Module1.MvUsbCam_GetDeviceName(id, name));
+            global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_GetDeviceName(id, name));
             this._name = new string(name);
         }
 
@@ -199,34 +199,34 @@ namespace LORNETEC.Core.DataModels
                 case 0:
                 {
                     // Strobe on or off, with the option argument always 0.
-                    global::Module1.ap(global::Module1.MvUsbCam_SetStrobeCtrl(this.Id, ((state == true) ? 1 : 0), 0));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetStrobeCtrl(this.Id, ((state == true) ? 1 : 0), 0));
                     break;
                 }
                 case 1:
                 {
-                    global::Module1.ap(global::Module1.MvUsbCam_SetLed(this.Id, ((uint)(((state == true) ? 1 : 0)))));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetLed(this.Id, ((uint)(((state == true) ? 1 : 0)))));
                     break;
                 }
                 case 2:
                 {
                     // For GPIO the pin number equals the order value, for example order value 3
                     // drives pin 3.
-                    global::Module1.ap(global::Module1.MvUsbCam_SetGpio(this.Id, 2, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 2, ((state == true) ? 1 : 0)));
                     break;
                 }
                 case 3:
                 {
-                    global::Module1.ap(global::Module1.MvUsbCam_SetGpio(this.Id, 3, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 3, ((state == true) ? 1 : 0)));
                     break;
                 }
                 case 4:
                 {
-                    global::Module1.ap(global::Module1.MvUsbCam_SetGpio(this.Id, 4, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 4, ((state == true) ? 1 : 0)));
                     break;
                 }
                 case 5:
                 {
-                    global::Module1.ap(global::Module1.MvUsbCam_SetGpio(this.Id, 5, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 5, ((state == true) ? 1 : 0)));
                     break;
                 }
             }

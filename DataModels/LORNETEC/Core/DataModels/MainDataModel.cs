@@ -55,9 +55,9 @@ namespace LORNETEC.Core.DataModels
             this._led6Label = settings.Led6Label;
             this._ledOrder = settings.LedOrder.Split(',').Select(int.Parse).ToArray();
 
-            global::Module1.ap(global::Module1.MvUsbCam_Init());
+            global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_Init());
             uint count = 0;
-            global::Module1.ap(global::Module1.MvUsbCam_GetDeviceCount(&count));
+            global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_GetDeviceCount(&count));
             this._devices = new ObservableCollection<Device>();
             for (uint id = 0; id < count; id++)
             {
@@ -149,7 +149,7 @@ namespace LORNETEC.Core.DataModels
         {
             // Shuts down the native library for the whole process, so no device may send commands
             // after this model is disposed.
-            global::Module1.ap(global::Module1.MvUsbCam_Fini());
+            global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_Fini());
             global::System.GC.KeepAlive(this);
         }
 

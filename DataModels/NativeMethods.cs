@@ -26,13 +26,13 @@ internal unsafe struct MVUSBCAM_SET_GPIO_ALL_INFO
 /// Native entry points of the camera library, bound by export ordinal rather than by name, all with
 /// the cdecl convention.
 /// </summary>
-internal class Module1
+internal class NativeMethods
 {
     /// <summary>
     /// Checks the status of a native call: 0 passes, any other status throws with the library's
     /// text for it.
     /// </summary>
-    internal static unsafe void ap(uint status)
+    internal static unsafe void CheckStatus(uint status)
     {
         if (status == 0)
         {
