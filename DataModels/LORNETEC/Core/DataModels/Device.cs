@@ -2,13 +2,7 @@ namespace LORNETEC.Core.DataModels
 {
     using global::Gazette.ComponentModel;
     using global::System;
-    using global::System.Diagnostics;
-    using global::System.Runtime.CompilerServices;
-    using global::System.Runtime.ConstrainedExecution;
     using global::System.Runtime.ExceptionServices;
-    using global::System.Runtime.InteropServices;
-    using global::System.Security;
-    using global::System.Threading;
     
     /// <summary>
     /// One connected camera. Each of its six light outputs is a bindable flag, and flipping a flag
@@ -61,12 +55,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led1State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led1State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 // The hardware is touched only when the value really changes, so setting the same
@@ -81,12 +73,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led2State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led2State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 if (this.SetProperty(ref this._led2State, @value, "Led2State"))
@@ -98,12 +88,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led3State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led3State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 if (this.SetProperty(ref this._led3State, @value, "Led3State"))
@@ -115,12 +103,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led4State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led4State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 if (this.SetProperty(ref this._led4State, @value, "Led4State"))
@@ -132,12 +118,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led5State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led5State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 if (this.SetProperty(ref this._led5State, @value, "Led5State"))
@@ -149,12 +133,10 @@ namespace LORNETEC.Core.DataModels
         
         public bool Led6State
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return this._led6State;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set
             {
                 if (this.SetProperty(ref this._led6State, @value, "Led6State"))
@@ -190,7 +172,7 @@ namespace LORNETEC.Core.DataModels
         /// order value outside 0 to 5 matches no case, so nothing is sent and the flag still
         /// changes.
         /// </summary>
-        private void SetLedState(int index, [MarshalAs(UnmanagedType.U1)] bool state)
+        private void SetLedState(int index, bool state)
         {
             // The index must be below the length of the order array, or this throws after the
             // property has already changed.
@@ -199,34 +181,34 @@ namespace LORNETEC.Core.DataModels
                 case 0:
                 {
                     // Strobe on or off, with the option argument always 0.
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetStrobeCtrl(this.Id, ((state == true) ? 1 : 0), 0));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetStrobeCtrl(this.Id, (state ? 1 : 0), 0));
                     break;
                 }
                 case 1:
                 {
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetLed(this.Id, ((uint)(((state == true) ? 1 : 0)))));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetLed(this.Id, (state ? 1u : 0u)));
                     break;
                 }
                 case 2:
                 {
                     // For GPIO the pin number equals the order value, for example order value 3
                     // drives pin 3.
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 2, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 2, (state ? 1 : 0)));
                     break;
                 }
                 case 3:
                 {
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 3, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 3, (state ? 1 : 0)));
                     break;
                 }
                 case 4:
                 {
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 4, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 4, (state ? 1 : 0)));
                     break;
                 }
                 case 5:
                 {
-                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 5, ((state == true) ? 1 : 0)));
+                    global::NativeMethods.CheckStatus(global::NativeMethods.MvUsbCam_SetGpio(this.Id, 5, (state ? 1 : 0)));
                     break;
                 }
             }
@@ -239,9 +221,9 @@ namespace LORNETEC.Core.DataModels
         /// dispose behave alike here.
         /// </summary>
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
-            if (disposing == true)
+            if (disposing)
             {
                 Destroy();
             }

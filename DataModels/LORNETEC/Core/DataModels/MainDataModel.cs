@@ -1,17 +1,9 @@
 namespace LORNETEC.Core.DataModels
 {
     using global::System;
-    using global::System.Collections.Generic;
-    using global::System.ComponentModel;
-    using global::System.Diagnostics;
     using global::System.Collections.ObjectModel;
     using global::System.Linq;
-    using global::System.Runtime.CompilerServices;
-    using global::System.Runtime.ConstrainedExecution;
     using global::System.Runtime.ExceptionServices;
-    using global::System.Runtime.InteropServices;
-    using global::System.Security;
-    using global::System.Threading;
     
     /// <summary>
     /// Root of the binding tree: the device list, the current selection, and the six output labels
@@ -158,9 +150,9 @@ namespace LORNETEC.Core.DataModels
         /// path.
         /// </summary>
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
-            if (disposing == true)
+            if (disposing)
             {
                 Destroy();
             }
