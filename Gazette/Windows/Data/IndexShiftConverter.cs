@@ -34,15 +34,15 @@ namespace Gazette.Windows.Data
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Offset used when no parameter is given.
-            int result = 1;
+            int offset = 1;
             if (parameter is not null)
             {
                 // The parameter must be a boxed int; a string from XAML markup throws here.
-                result = (int)parameter;
+                offset = (int)parameter;
             }
 
             // The value must be a boxed int; a null or other type throws.
-            return (int)value + result;
+            return (int)value + offset;
         }
 
         /// <summary>
@@ -67,14 +67,14 @@ namespace Gazette.Windows.Data
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Same default and parameter rule as Convert, so both directions stay inverse.
-            int result = 1;
+            int offset = 1;
             if (parameter is not null)
             {
-                result = (int)parameter;
+                offset = (int)parameter;
             }
 
             // Example: shown 5 with the default offset goes back to 4.
-            return (int)value - result;
+            return (int)value - offset;
         }
     }
 }

@@ -33,16 +33,16 @@ namespace Gazette.Windows.Data
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Base 10 when no parameter is given.
-            double log = 10.0;
+            double logBase = 10.0;
             if (parameter is not null)
             {
                 // The parameter must be a boxed double; an int or a string throws.
-                log = (double)parameter;
+                logBase = (double)parameter;
             }
 
             // Change of base: log base b of x is ln x / ln b, e.g. 1000 gives 3. Zero gives
             // negative infinity and a negative value gives NaN.
-            return Math.Log((double)value) / Math.Log(log);
+            return Math.Log((double)value) / Math.Log(logBase);
         }
 
         /// <summary>
@@ -67,14 +67,14 @@ namespace Gazette.Windows.Data
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Same default base as Convert so the two directions are inverse.
-            double log = 10.0;
+            double logBase = 10.0;
             if (parameter is not null)
             {
-                log = (double)parameter;
+                logBase = (double)parameter;
             }
 
             // Example: 3 with base 10 gives 1000.
-            return Math.Pow(log, (double)value);
+            return Math.Pow(logBase, (double)value);
         }
     }
 }

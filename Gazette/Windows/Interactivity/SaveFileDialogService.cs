@@ -23,30 +23,30 @@ namespace Gazette.Windows.Interactivity
             string[] safeFileNames = null;
 
             // Requests of any other type return null rather than throwing.
-            if (request is SaveFileDialogServiceRequest ofdsr)
+            if (request is SaveFileDialogServiceRequest sfdsr)
             {
                 // Only the request values that were set are applied; the rest keep the dialog
                 // defaults.
                 SaveFileDialog sfd = new SaveFileDialog();
-                if (ofdsr.AddExtension.HasValue) { sfd.AddExtension = ofdsr.AddExtension.Value; }
-                if (ofdsr.CheckFileExists.HasValue) { sfd.CheckFileExists = ofdsr.CheckFileExists.Value; }
-                if (ofdsr.CheckPathExists.HasValue) { sfd.CheckPathExists = ofdsr.CheckPathExists.Value; }
-                if (ofdsr.CreatePrompt.HasValue) { sfd.CreatePrompt = ofdsr.CreatePrompt.Value; }
-                if (ofdsr.CustomPlaces is not null) { sfd.CustomPlaces = ofdsr.CustomPlaces; }
-                if (ofdsr.DefaultExt is not null) { sfd.DefaultExt = ofdsr.DefaultExt; }
-                if (ofdsr.DereferenceLinks.HasValue) { sfd.DereferenceLinks = ofdsr.DereferenceLinks.Value; }
-                if (ofdsr.FileName is not null) { sfd.FileName = ofdsr.FileName; }
-                if (ofdsr.Filter is not null) { sfd.Filter = ofdsr.Filter; }
-                if (ofdsr.FilterIndex.HasValue) { sfd.FilterIndex = ofdsr.FilterIndex.Value; }
-                if (ofdsr.InitialDirectory is not null) { sfd.InitialDirectory = ofdsr.InitialDirectory; }
-                if (ofdsr.OverwritePrompt.HasValue) { sfd.OverwritePrompt = ofdsr.OverwritePrompt.Value; }
-                if (ofdsr.RestoreDirectory.HasValue) { sfd.RestoreDirectory = ofdsr.RestoreDirectory.Value; }
-                if (ofdsr.Tag is not null) { sfd.Tag = ofdsr.Tag; }
-                if (ofdsr.Title is not null) { sfd.Title = ofdsr.Title; }
-                if (ofdsr.ValidateNames.HasValue) { sfd.ValidateNames = ofdsr.ValidateNames.Value; }
+                if (sfdsr.AddExtension.HasValue) { sfd.AddExtension = sfdsr.AddExtension.Value; }
+                if (sfdsr.CheckFileExists.HasValue) { sfd.CheckFileExists = sfdsr.CheckFileExists.Value; }
+                if (sfdsr.CheckPathExists.HasValue) { sfd.CheckPathExists = sfdsr.CheckPathExists.Value; }
+                if (sfdsr.CreatePrompt.HasValue) { sfd.CreatePrompt = sfdsr.CreatePrompt.Value; }
+                if (sfdsr.CustomPlaces is not null) { sfd.CustomPlaces = sfdsr.CustomPlaces; }
+                if (sfdsr.DefaultExt is not null) { sfd.DefaultExt = sfdsr.DefaultExt; }
+                if (sfdsr.DereferenceLinks.HasValue) { sfd.DereferenceLinks = sfdsr.DereferenceLinks.Value; }
+                if (sfdsr.FileName is not null) { sfd.FileName = sfdsr.FileName; }
+                if (sfdsr.Filter is not null) { sfd.Filter = sfdsr.Filter; }
+                if (sfdsr.FilterIndex.HasValue) { sfd.FilterIndex = sfdsr.FilterIndex.Value; }
+                if (sfdsr.InitialDirectory is not null) { sfd.InitialDirectory = sfdsr.InitialDirectory; }
+                if (sfdsr.OverwritePrompt.HasValue) { sfd.OverwritePrompt = sfdsr.OverwritePrompt.Value; }
+                if (sfdsr.RestoreDirectory.HasValue) { sfd.RestoreDirectory = sfdsr.RestoreDirectory.Value; }
+                if (sfdsr.Tag is not null) { sfd.Tag = sfdsr.Tag; }
+                if (sfdsr.Title is not null) { sfd.Title = sfdsr.Title; }
+                if (sfdsr.ValidateNames.HasValue) { sfd.ValidateNames = sfdsr.ValidateNames.Value; }
 
                 // A null owner shows the dialog without an owning window.
-                bool? result = sfd.ShowDialog(ofdsr.Owner);
+                bool? result = sfd.ShowDialog(sfdsr.Owner);
                 // Read even after cancel, so these may hold the initial name instead of a user
                 // choice.
                 fileName = sfd.FileName;

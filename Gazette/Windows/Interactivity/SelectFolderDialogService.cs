@@ -26,23 +26,23 @@ namespace Gazette.Windows.Interactivity
             {
                 // Request values are copied only when present, so unset ones keep the picker
                 // defaults.
-                SelectFolderDialog ofd = new SelectFolderDialog();
-                if (sfdsr.CheckPathExists.HasValue) { ofd.CheckPathExists = sfdsr.CheckPathExists.Value; }
-                if (sfdsr.CustomPlaces is not null) { ofd.CustomPlaces = sfdsr.CustomPlaces; }
-                if (sfdsr.DereferenceLinks.HasValue) { ofd.DereferenceLinks = sfdsr.DereferenceLinks.Value; }
-                if (sfdsr.FolderName is not null) { ofd.FolderName = sfdsr.FolderName; }
-                if (sfdsr.InitialDirectory is not null) { ofd.InitialDirectory = sfdsr.InitialDirectory; }
-                if (sfdsr.Multiselect.HasValue) { ofd.Multiselect = sfdsr.Multiselect.Value; }
-                if (sfdsr.Tag is not null) { ofd.Tag = sfdsr.Tag; }
-                if (sfdsr.Title is not null) { ofd.Title = sfdsr.Title; }
+                SelectFolderDialog sfd = new SelectFolderDialog();
+                if (sfdsr.CheckPathExists.HasValue) { sfd.CheckPathExists = sfdsr.CheckPathExists.Value; }
+                if (sfdsr.CustomPlaces is not null) { sfd.CustomPlaces = sfdsr.CustomPlaces; }
+                if (sfdsr.DereferenceLinks.HasValue) { sfd.DereferenceLinks = sfdsr.DereferenceLinks.Value; }
+                if (sfdsr.FolderName is not null) { sfd.FolderName = sfdsr.FolderName; }
+                if (sfdsr.InitialDirectory is not null) { sfd.InitialDirectory = sfdsr.InitialDirectory; }
+                if (sfdsr.Multiselect.HasValue) { sfd.Multiselect = sfdsr.Multiselect.Value; }
+                if (sfdsr.Tag is not null) { sfd.Tag = sfdsr.Tag; }
+                if (sfdsr.Title is not null) { sfd.Title = sfdsr.Title; }
 
                 // With a null owner the picker is shown without an owning window.
-                bool? result = ofd.ShowDialog(sfdsr.Owner);
+                bool? result = sfd.ShowDialog(sfdsr.Owner);
                 // Read regardless of the result, so after a cancel these may not reflect a choice.
-                folderName = ofd.FolderName;
-                folderNames = ofd.FolderNames;
-                safeFolderName = ofd.SafeFolderName; 
-                safeFolderNames = ofd.SafeFolderNames;
+                folderName = sfd.FolderName;
+                folderNames = sfd.FolderNames;
+                safeFolderName = sfd.SafeFolderName; 
+                safeFolderNames = sfd.SafeFolderNames;
 
                 return new SelectFolderDialogServiceResponse(result, folderName, folderNames, safeFolderName, safeFolderNames);
             }
