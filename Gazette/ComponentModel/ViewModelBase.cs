@@ -20,9 +20,7 @@ namespace Gazette.ComponentModel
             // it wins. With no subscriber, the method returns whatever Response holds unchanged.
             this.ServiceRequested?.Invoke(this, e);
 
-            IInteractionServiceResponse response = e.Response;
-
-            return response;
+            return e.Response;
         }
     }
 }

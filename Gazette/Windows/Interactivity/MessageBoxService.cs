@@ -9,12 +9,11 @@ namespace Gazette.Windows.Interactivity
     {
         protected internal override IInteractionServiceResponse Execute(IInteractionServiceRequest request)
         {
-            if (request is not MessageBoxServiceRequest)
+            if (request is not MessageBoxServiceRequest r)
             {
                 return null;
             }
 
-            var r = (MessageBoxServiceRequest)request;
             // Blocks until the user dismisses the box.
             var result = MessageBox.Show(r.Message, r.Caption, r.Button, r.Icon, r.DefaultResult, r.Options);
 

@@ -11,35 +11,32 @@ namespace Gazette.Windows.Interactivity
     {
         protected internal override IInteractionServiceResponse Execute(IInteractionServiceRequest request)
         {
-            if (request is not NavigationServiceRequest)
+            if (request is not NavigationServiceRequest r)
             {
                 return null;
             }
-
-            var r = (NavigationServiceRequest)request;
 
             DependencyObject element;
             // Stops at the first Page or Frame above the associated object, or at null when there
             // is none.
             for (element = AssociatedObject;
-                 element is not null && element is Page == false && element is Frame == false;
+                 element is not null && element is not Page && element is not Frame;
                  element = VisualTreeHelper.GetParent(element))
             {
             }
 
             // The page's NavigationService is null when the page is not hosted by a navigator;
             // such a page falls through to the null below.
-            if (element is Page && ((Page)element).NavigationService is not null)
+            if (element is Page page && page.NavigationService is not null)
             {
-                var service = ((Page)element).NavigationService;
+                var service = page.NavigationService;
                 var result = service.Navigate(r.SourceUri);
                 return new NavigationServiceResponse(result);
             }
 
-            if (element is Frame)
+            if (element is Frame frame)
             {
-                var service = (Frame)element;
-                var result = service.Navigate(r.SourceUri);
+                var result = frame.Navigate(r.SourceUri);
                 return new NavigationServiceResponse(result);
             }
 
