@@ -63,7 +63,7 @@ namespace LORNETEC.Core.DataModels
             {
                 // The hardware is touched only when the value really changes, so setting the same
                 // value again sends no command.
-                if (this.SetProperty(ref this._led1State, @value, "Led1State"))
+                if (this.SetProperty(ref this._led1State, value, "Led1State"))
                 {
                     // Output positions are zero-based here while the property names start at one.
                     this.SetLedState(0, this.Led1State);
@@ -79,7 +79,7 @@ namespace LORNETEC.Core.DataModels
             }
             set
             {
-                if (this.SetProperty(ref this._led2State, @value, "Led2State"))
+                if (this.SetProperty(ref this._led2State, value, "Led2State"))
                 {
                     this.SetLedState(1, this.Led2State);
                 }
@@ -94,7 +94,7 @@ namespace LORNETEC.Core.DataModels
             }
             set
             {
-                if (this.SetProperty(ref this._led3State, @value, "Led3State"))
+                if (this.SetProperty(ref this._led3State, value, "Led3State"))
                 {
                     this.SetLedState(2, this.Led3State);
                 }
@@ -109,7 +109,7 @@ namespace LORNETEC.Core.DataModels
             }
             set
             {
-                if (this.SetProperty(ref this._led4State, @value, "Led4State"))
+                if (this.SetProperty(ref this._led4State, value, "Led4State"))
                 {
                     this.SetLedState(3, this.Led4State);
                 }
@@ -124,7 +124,7 @@ namespace LORNETEC.Core.DataModels
             }
             set
             {
-                if (this.SetProperty(ref this._led5State, @value, "Led5State"))
+                if (this.SetProperty(ref this._led5State, value, "Led5State"))
                 {
                     this.SetLedState(4, this.Led5State);
                 }
@@ -139,7 +139,7 @@ namespace LORNETEC.Core.DataModels
             }
             set
             {
-                if (this.SetProperty(ref this._led6State, @value, "Led6State"))
+                if (this.SetProperty(ref this._led6State, value, "Led6State"))
                 {
                     this.SetLedState(5, this.Led6State);
                 }

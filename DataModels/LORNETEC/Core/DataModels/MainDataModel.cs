@@ -127,7 +127,7 @@ namespace LORNETEC.Core.DataModels
             {
                 // The result is discarded because changing the selection has no side effect beyond
                 // the change notification.
-                _ = this.SetProperty(ref this._selectedDevice, @value, "SelectedDevice");
+                _ = this.SetProperty(ref this._selectedDevice, value, "SelectedDevice");
                 global::System.GC.KeepAlive(this);
             }
         }
